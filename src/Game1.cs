@@ -214,9 +214,9 @@ namespace Archer_Defense
                         // a level change in newLevelRestart.
                         PauseTime = gameTime.TotalGameTime - prevPauseTime;
                         // The level clock is stretched by the whole pause length plus half a
-                        // second, measured from the unchanged prevLevelTimer. Example: LSek 50 and
-                        // a 12 s pause give a 62.5 s limit.
-                        LevelTimer = TimeSpan.FromSeconds(LSek + (PauseTime.TotalSeconds) + 0.5);
+                        // second, on top of earlier pauses, measured from the unchanged
+                        // prevLevelTimer. Example: LSek 50 and a 12 s pause give a 62.5 s limit.
+                        LevelTimer = TimeSpan.FromSeconds(LevelTimer.TotalSeconds + (PauseTime.TotalSeconds) + 0.5);
                         if(isLevelVisible == true)
                             isLevelVisible = false;
                     }
@@ -506,9 +506,9 @@ namespace Archer_Defense
         //Anfang Kollision
         private void Kollision()
         {
-            // Removing E[i] while i keeps counting up skips the enemy that slides into slot i; the
-            // bound Count-1 also means the newest spawned enemy is never tested against arrows.
-            for (int i = 0; i < E.Count-1; i++)
+            // Walking E from its end, a removal of E[i] leaves the enemies still to be tested in
+            // place.
+            for (int i = E.Count - 1; i >= 0; i--)
             {
                 for (int j = 0; j < BS.Count; j++)
                 {
@@ -523,10 +523,9 @@ namespace Archer_Defense
                             E[i].setLeben(E[i].getLeben() - BS[j].getDmg());
                             BS[j].flyEnde();
                             Punkte += E[i].getPunkteGive();
-                            // After this removal E[i] refers to the next enemy while j keeps
-                            // looping over the remaining archers, so later arrows in the same pass
-                            // test against that enemy instead.
+                            // E[i] is gone, so the remaining archers are not tested against it.
                             E.RemoveAt(i);
+                            break;
                         }
                         else
                         {
