@@ -168,14 +168,22 @@ namespace Archer_Defense.Tests
         }
 
         /// <summary>
-        /// A touch at x 306: the middle archer's arrow falls on an enemy at the wall. Frames run
-        /// until that archer can shoot again.
+        /// Frames run until the middle archer can shoot again.
+        /// </summary>
+        void bereit()
+        {
+            for (int i = 0; i < 200 && (feld<bool>(BS[0], "nudl") || feld<Vector2>(BS[0], "ArrowVec") != new Vector2(100, 270)); i++)
+                bild(1);
+        }
+
+        /// <summary>
+        /// A touch at x 306: the middle archer's arrow falls on an enemy at the wall.
         /// </summary>
         void schieße()
         {
+            bereit();
             tippe(306, 300);
-            for (int i = 0; i < 200 && (feld<bool>(BS[0], "nudl") || feld<Vector2>(BS[0], "ArrowVec") != new Vector2(100, 270)); i++)
-                bild(1);
+            bereit();
         }
 
         [Fact]
@@ -234,7 +242,6 @@ namespace Archer_Defense.Tests
                 Assert.Equal(1, E[0].getLeben());
                 Assert.Equal(new Vector2(100, 270), feld<Vector2>(BS[0], "ArrowVec"));
                 Assert.Equal(0, Game1.Punkte);
-                bild(60);
                 schieße();
                 Assert.Empty(E);
                 Assert.Equal(5, Game1.Punkte);
