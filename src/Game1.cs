@@ -87,6 +87,9 @@ namespace Archer_Defense
         //custom LoadContent
         protected override void LoadContent()
         {
+            // Restart and newLevelRestart run LoadContent again, so the old SpriteBatch goes first.
+            if (spriteBatch != null)
+                spriteBatch.Dispose();
             spriteBatch = new SpriteBatch(GraphicsDevice);
             BSLoadC();
             BackGroundLoadC();
