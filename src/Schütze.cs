@@ -47,8 +47,8 @@ namespace Archer_Defense
         TimeSpan prevAniTime;
         TimeSpan AniTime = TimeSpan.FromSeconds(0.09f);
 
-        bool nudl = false;
-        bool zigo = false;
+        bool schiesst = false;
+        bool pfeilfliegt = false;
         bool pfeilsichtbar = false;
 
         int zähler = 0;
@@ -99,7 +99,7 @@ namespace Archer_Defense
             {
                 // A new shot is taken only when no animation is running and the arrow is back at
                 // its start position.
-                if (!nudl && tL.State == TouchLocationState.Pressed && ArrowVecAusgang == ArrowVec)
+                if (!schiesst && tL.State == TouchLocationState.Pressed && ArrowVecAusgang == ArrowVec)
                 {
                     // Touches at X 150 or less are ignored.
                     if (tL.Position.X > 150)
@@ -130,7 +130,7 @@ namespace Archer_Defense
                         p[1].setVec(mittelpunktoben);
                         p[2].setVec(gegner);
 
-                        nudl = true;
+                        schiesst = true;
 
                     }
 
@@ -152,7 +152,7 @@ namespace Archer_Defense
         public void FlyUpdate(GameTime gameTime)
         {
             // Animation frames advance every 0.09 s while a shot is in progress.
-            if (gameTime.TotalGameTime - prevAniTime > AniTime && nudl)
+            if (gameTime.TotalGameTime - prevAniTime > AniTime && schiesst)
             {
                 Spieler = AnimationSchütze[zähler].getGrundAniTex();
                 zähler++;
@@ -160,7 +160,7 @@ namespace Archer_Defense
                 // The arrow launches halfway through the animation, at frame 6 of 13.
                 if (zähler == AnimationSchütze.Length / 2)
                 {
-                    zigo = true;
+                    pfeilfliegt = true;
                     pfeilsichtbar = true;
                 }
                 
@@ -170,12 +170,12 @@ namespace Archer_Defense
                 // shot once the arrow has returned.
                 if (zähler == AnimationSchütze.Length)
                 {
-                    nudl = false;
+                    schiesst = false;
                     zähler = 0;
                 }
             }
 
-            if (gameTime.TotalGameTime - prevFireTime > fireTime && zigo)
+            if (gameTime.TotalGameTime - prevFireTime > fireTime && pfeilfliegt)
             {
 
                 // Lowering the upward speed by a constant each step gives a parabola-like path.
@@ -217,7 +217,7 @@ namespace Archer_Defense
         public void flyEnde()
         {
            
-            zigo = false;
+            pfeilfliegt = false;
             pfeilGeschwX = 15;
             pfeilGeschwY = 15;
             ArrowVec = ArrowVecAusgang;

@@ -172,7 +172,7 @@ namespace Archer_Defense.Tests
         /// </summary>
         void bereit()
         {
-            for (int i = 0; i < 200 && (feld<bool>(BS[0], "nudl") || feld<Vector2>(BS[0], "ArrowVec") != new Vector2(100, 270)); i++)
+            for (int i = 0; i < 200 && (feld<bool>(BS[0], "schiesst") || feld<Vector2>(BS[0], "ArrowVec") != new Vector2(100, 270)); i++)
                 bild(1);
         }
 
@@ -226,7 +226,7 @@ namespace Archer_Defense.Tests
                 spielen(true);
                 zurMauer();
                 tippe(306, 300);
-                Assert.True(BS.TrueForAll(b => feld<bool>(b, "nudl")));
+                Assert.True(BS.TrueForAll(b => feld<bool>(b, "schiesst")));
                 float höchste = 270;
                 float weiteste = 100;
                 for (int i = 0; i < 200 && E[0].getLeben() == 2; i++)
@@ -255,9 +255,9 @@ namespace Archer_Defense.Tests
             {
                 spielen(true);
                 tippe(150, 300);
-                Assert.False(BS.Exists(b => feld<bool>(b, "nudl")));
+                Assert.False(BS.Exists(b => feld<bool>(b, "schiesst")));
                 tippe(400, 300);
-                Assert.True(BS.TrueForAll(b => feld<bool>(b, "nudl")));
+                Assert.True(BS.TrueForAll(b => feld<bool>(b, "schiesst")));
                 tippe(600, 300);
                 Assert.Equal(new Vector2(384, 270), feld<Vector2>(BS[0], "gegner"));
             });
