@@ -9,7 +9,7 @@ namespace Archer_Defense
     /// </summary>
     class Point
     {
-        Texture2D Pointp;
+        Texture2D PointTex;
         Vector2 PointVec;
 
         /// <summary>
@@ -17,12 +17,12 @@ namespace Archer_Defense
         /// </summary>
         public Point(Texture2D P)
         {
-            Pointp = P;
+            PointTex = P;
         }
 
         public Point(Texture2D P , Vector2 PV)
         {
-            Pointp = P;
+            PointTex = P;
             PointVec = PV;
         }
 
@@ -38,17 +38,17 @@ namespace Archer_Defense
 
         public Texture2D getTex()
         {
-            return Pointp;
+            return PointTex;
         }
 
         public void setTex(Texture2D Pp)
         {
-            Pointp = Pp;
+            PointTex = Pp;
         }
 
         public void DrawPoint(SpriteBatch sb)
         {
-            sb.Draw(Pointp, PointVec, Color.White);
+            sb.Draw(PointTex, PointVec, Color.White);
         }
 
 
