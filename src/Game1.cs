@@ -168,9 +168,7 @@ namespace Archer_Defense
         protected override void Update(GameTime gameTime)
         {
             //Anfang GameControl
-            GamePadState gps = GamePad.GetState(PlayerIndex.One);
-            GamePadButtons bHelp = gps.Buttons;
-            if (bHelp.Back == ButtonState.Pressed)
+            if (GamePad.GetState(PlayerIndex.One).Buttons.Back == ButtonState.Pressed)
             {
                 // With Back, every matching branch runs in this order. Exit comes first only when
                 // neither playing nor on credits; the pause check comes before the play check so
@@ -515,8 +513,7 @@ namespace Archer_Defense
             {
                 for (int j = 0; j < BS.Count; j++)
                 {
-                    Rectangle NeuGegner = E[i].getHitBox();
-                    if (NeuGegner.Intersects(BS[j].getHitBox()))
+                    if (E[i].getHitBox().Intersects(BS[j].getHitBox()))
                     {
                         // A hit that takes life to zero or below scores the enemy's points and
                         // removes it; otherwise only life is reduced. Either way the arrow is
