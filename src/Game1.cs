@@ -128,22 +128,22 @@ namespace Archer_Defense
             // Wall segments are stacked downwards from y = -40, each one placed just below the
             // previous by the texture height, alternating two textures.
             int hoch = -40;
-            int RechtsrLinks = 200;
-            Wall[0] = new GrundAni(Content.Load<Texture2D>("Wall//Walldown1"), new Vector2(200, -40));
+            int RechtsLinks = 200;
+            Wall[0] = new GrundAni(Content.Load<Texture2D>("Wall//Walldown1"), new Vector2(RechtsLinks, hoch));
             hoch += Wall[0].getGrundAniTex().Height;
-            Wall[1] = new GrundAni(Content.Load<Texture2D>("Wall//Walldown2"), new Vector2(200, hoch));
+            Wall[1] = new GrundAni(Content.Load<Texture2D>("Wall//Walldown2"), new Vector2(RechtsLinks, hoch));
             hoch += Wall[1].getGrundAniTex().Height;
-            Wall[2] = new GrundAni(Content.Load<Texture2D>("Wall//Walldown1"), new Vector2(200, hoch));
+            Wall[2] = new GrundAni(Content.Load<Texture2D>("Wall//Walldown1"), new Vector2(RechtsLinks, hoch));
             hoch += Wall[2].getGrundAniTex().Height;
-            Wall[3] = new GrundAni(Content.Load<Texture2D>("Wall//Walldown2"), new Vector2(200, hoch));
+            Wall[3] = new GrundAni(Content.Load<Texture2D>("Wall//Walldown2"), new Vector2(RechtsLinks, hoch));
             hoch += Wall[3].getGrundAniTex().Height;
-            Wall[4] = new GrundAni(Content.Load<Texture2D>("Wall//Walldown1"), new Vector2(200, hoch));
+            Wall[4] = new GrundAni(Content.Load<Texture2D>("Wall//Walldown1"), new Vector2(RechtsLinks, hoch));
             hoch += Wall[4].getGrundAniTex().Height;
-            Wall[5] = new GrundAni(Content.Load<Texture2D>("Wall//Walldown2"), new Vector2(200, hoch));
+            Wall[5] = new GrundAni(Content.Load<Texture2D>("Wall//Walldown2"), new Vector2(RechtsLinks, hoch));
             hoch += Wall[5].getGrundAniTex().Height;
-            Wall[6] = new GrundAni(Content.Load<Texture2D>("Wall//Walldown1"), new Vector2(200, hoch));
+            Wall[6] = new GrundAni(Content.Load<Texture2D>("Wall//Walldown1"), new Vector2(RechtsLinks, hoch));
             hoch += Wall[6].getGrundAniTex().Height;
-            Wall[7] = new GrundAni(Content.Load<Texture2D>("Wall//Walldown2"), new Vector2(200, hoch));
+            Wall[7] = new GrundAni(Content.Load<Texture2D>("Wall//Walldown2"), new Vector2(RechtsLinks, hoch));
 
         }
 
@@ -594,7 +594,7 @@ namespace Archer_Defense
                 if (pause == true)
                 {
                     spriteBatch.DrawString(Content.Load<SpriteFont>(
-                        "spritefonts//forInterface"), "Resume", new Vector2(600, 430), Color.DarkRed);
+                        "spritefonts//forInterface"), "Resume", new Vector2(ResumeButton.X, ResumeButton.Y), Color.DarkRed);
                     if(isLevelVisible==true)
                         spriteBatch.DrawString(NewLevelf, "Level: " + Level, NewLevVec, Color.DarkRed);
                 }
