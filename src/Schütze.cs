@@ -119,7 +119,7 @@ namespace Archer_Defense
                         int dis = (int)gegner.X - (int)ArrowVec.X;
                         Vector2 mitte = new Vector2((int)ArrowVec.X + (dis / 2),(int)ArrowVec.Y);
 
-                        mittelpunktoben = new Vector2((int)mitte.X, (int)mitte.Y - (dis / 4));
+                        mittelpunktoben = new Vector2(mitte.X, mitte.Y - (dis / 4));
 
                         ywert = ArrowVec.Y - mittelpunktoben.Y;
                         // The vertical speed loss per step grows as the arc gets lower; a tap that
